@@ -1,0 +1,102 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using UnityEngine.Audio;
+public class MenuManager : MonoBehaviour
+{
+    [SerializeField] private GameObject MainCanvas;
+
+    [Header("StratMenu or PauseMenu")]
+    [SerializeField] private bool startMenu;
+
+    [Header("Menu Items")]
+    [SerializeField] private GameObject playButton;
+    [SerializeField] private AudioSource audiosource;
+    [SerializeField] private Vector2 minMaxPitch;
+    [SerializeField] private AudioClip pauseSound;
+    [SerializeField] private Text highScore;
+    [SerializeField] private Slider audioSlider;
+
+    private bool pause;
+    private bool failed;
+
+    private void Awake()
+    {
+        if(startMenu == true)
+        {
+         // The start menu writes the slider value while in-game menus read it back, carrying
+         // volume across scenes.
+         PlayerPrefs.SetFloat("AudioValue", audioSlider.value);
+        }
+        else
+        {
+            audioSlider.value = PlayerPrefs.GetFloat("AudioValue");
+        }
+        
+
+    }
+    private void FixedUpdate()
+    {
+        PlayerPrefs.SetFloat("AudioValue", audioSlider.value);
+        if (GameManager.destroyed == true && startMenu == false) // it is for fail animation
+        {
+            failed = true;
+        }
+        if (Input.GetKeyDown(KeyCode.Escape) && startMenu == false)
+        {
+            PauseOrPlay(pauseSound);
+        }
+
+        // failed never resets, so once the player is destroyed this toggles pause every step.
+        if (failed == true && startMenu == false)
+        {
+            playButton.SetActive(false);
+            PauseOrPlay(pauseSound);
+        }
+
+        highScore.text = "HIGHSCORE : " + PlayerPrefs.GetInt("HighScore").ToString();
+    }
+    public void PauseOrPlay(AudioClip ac)
+    {
+        if (pause == true)
+        {
+            PlayAudio(ac);
+            MainCanvas.SetActive(false);
+            // Time.timeScale 0 also stops Time.deltaTime-based countdowns in FixedUpdate scripts.
+            Time.timeScale = 1;
+        }
+
+        if (pause == false)
+        {
+            PlayAudio(ac);
+            MainCanvas.SetActive(true);
+            Time.timeScale = 0;
+        }
+
+        // The flag flips after both checks, so exactly one branch runs per call.
+        pause = !pause;
+    } // Pause the Game or play which means time scale 
+
+    public void RestartOrStartGame(AudioClip ac) // this method restart and open the game
+    {
+        PlayAudio(ac);
+        Time.timeScale = 1;
+        // Scene index 1 must be the game scene in build settings.
+        SceneManager.LoadScene(1);
+
+        
+    }
+
+    public void Exit(AudioClip ac)
+    {
+        PlayAudio(ac);
+        Application.Quit();
+       
+    }
+    public void PlayAudio(AudioClip ac)
+    {
+        audiosource.pitch = Random.Range(minMaxPitch.x, minMaxPitch.y);
+        audiosource.clip = ac;
+        audiosource.Play();
+    }
+}
