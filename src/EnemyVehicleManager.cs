@@ -32,9 +32,8 @@ public class EnemyVehicleManager : MonoBehaviour
         if (spawnTime[enemyNumber] <= 0 && startCounting[enemyNumber] == true)
         {
             enemyCars[enemyNumber].SetActive(true);
-            // This moves the manager itself rather than the car, picking x between the two spawn
-            // points.
-            transform.position = new Vector3(Random.Range(SpawnPoint[0].transform.position.x, SpawnPoint[1].transform.position.x), enemyCars[enemyNumber].transform.position.y, SpawnPoint[0].transform.position.z);
+            // The respawned car gets an x between the two spawn points.
+            enemyCars[enemyNumber].transform.position = new Vector3(Random.Range(SpawnPoint[0].transform.position.x, SpawnPoint[1].transform.position.x), enemyCars[enemyNumber].transform.position.y, SpawnPoint[0].transform.position.z);
             startCounting[enemyNumber] = false;
         }
     }

@@ -66,9 +66,7 @@ public class GameManager : MonoBehaviour
 
         if (PlayerPrefs.GetInt("HighScore") <= score)
         {
-            // Storing score + 1 keeps the saved high score one ahead of the score that matched it,
-            // e.g. score 40 saves 41.
-            PlayerPrefs.SetInt("HighScore", score + 1);
+            PlayerPrefs.SetInt("HighScore", score);
         }
     }
 

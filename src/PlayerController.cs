@@ -28,6 +28,7 @@ using UnityEngine;
                 {
                     transform.Translate(Vector3.left * speed);
                     Body.rotation = Quaternion.Lerp(Body.rotation, Quaternion.Euler(new Vector3(0, -30, 0)), Time.deltaTime * rotSpeed);
+                    return;
                 }
             }
 
@@ -38,8 +39,7 @@ using UnityEngine;
                 {
                     transform.Translate(Vector3.right * speed);
                     Body.rotation = Quaternion.Lerp(Body.rotation, Quaternion.Euler(new Vector3(0, 30, 0)), Time.deltaTime * rotSpeed);
-                    // Returning skips the recentering below; the left branch does not, so left
-                    // tilt is pulled back to zero in the same step.
+                    // Returning skips the recentering below.
                     return;
                 }
             }
