@@ -13,9 +13,8 @@ public static class Scenes
 {
     public static int index;
     public static MenuManager menu;
-    public static GameObject canvas, playButton, player, body, temporaryPlayer, crossHair, bomb, bombIcon, muzzleFlash, shaker, destroyer;
+    public static GameObject canvas, playButton, player, body, temporaryPlayer, crossHair, bomb, bombIcon, muzzleFlash, shaker, boom;
     public static GameObject[] enemies, items;
-    public static Transform[] spawnPoints;
     public static Camera camera;
     public static Text scoreText, highScore;
     public static Slider slider;
@@ -69,8 +68,9 @@ public static class Scenes
         cameraObject.transform.position = new Vector3(0, 20, 8);
         cameraObject.transform.rotation = Quaternion.Euler(new Vector3(90, 0, 0));
         camera = cameraObject.AddComponent<Camera>();
-        spawnPoints = new[] { Make("SpawnLeft", -3, 30).transform, Make("SpawnRight", 3, 30).transform };
-        GameObject boom = Boom("Boom", Item("Debris", false, "destroy", true)), smallBoom = Boom("SmallBoom");
+        Transform[] spawnPoints = new[] { Make("SpawnLeft", -3, 30).transform, Make("SpawnRight", 3, 30).transform };
+        GameObject smallBoom = Boom("SmallBoom");
+        boom = Boom("Boom", Item("Debris", false, "destroy", true));
 
         player = Solid(Make("Player", tag: "Player"), 2, 4);
         body = Make("Body", parent: player);
@@ -79,7 +79,7 @@ public static class Scenes
             "Body", body.transform, "audioSource", engine, "minmMaxPitch", new Vector2(0.8f, 1.5f), "boom", boom);
         temporaryPlayer = Make("TemporaryPlayer");
         scoreText = Make("Score").AddComponent<Text>();
-        Add<GameManager>(Make("GameManager"), "getGameSpeed", 0.3f, "getPlayer", player, "temporaryPlayer", temporaryPlayer, "getSpawnPoints", spawnPoints, "scoreText", scoreText);
+        Add<GameManager>(Make("GameManager"), "getGameSpeed", 0.3f, "getPlayer", player, "temporaryPlayer", temporaryPlayer, "getSpawnPoints", new[] { Make("ParkLeft", -3, 60).transform, Make("ParkRight", 3, 60).transform }, "scoreText", scoreText);
 
         shaker = Make("CamShaker", active: false);
         Add<CamShaker>(shaker, "time", 0.5f, "shakeMultiplier", 0.2f, "shakerObject", cameraObject);
@@ -93,7 +93,7 @@ public static class Scenes
         enemies = new GameObject[3];
         for (int i = 0; i < enemies.Length; i++)
         {
-            enemies[i] = Solid(Make("EnemyCar", 3, 30, tag: "Car", active: false), 2, 4);
+            enemies[i] = Solid(Make("EnemyCar", 3, 60, tag: "Car", active: false), 2, 4);
             enemies[i].AddComponent<NavMeshAgent>().speed = 5;
             ColliderCheker range = Solid(Make("Range", parent: enemies[i]), 8, 10, true).AddComponent<ColliderCheker>();
             Add<EnemyAI>(enemies[i], "colliderCheker", range, "boom", boom);
@@ -104,7 +104,7 @@ public static class Scenes
         Add<ItemSpawner>(Make("ItemSpawner"), "upLeftPoint", Make("UpLeft", -4, 40).transform, "upRightPoint", Make("UpRight", 4, 40).transform,
             "softObjects", new[] { items[0] }, "hardObjects", new[] { items[1] }, "smallProps", new[] { items[2] }, "maxSoftObjects", 3, "maxHardObjects", 3, "maxSmallProps", 5,
             "timeSoftObject", new Vector2(1, 2), "timeHardObject", new Vector2(1, 2), "timeSmallProps", new Vector2(0.5f, 1), "bigObjectSize", new Vector2(1, 2), "smallObjectSize", new Vector2(0.3f, 0.6f));
-        destroyer = Solid(Make("Destroyer", 0, -10, tag: "Destroyer"), 40, 1);
+        Solid(Make("Destroyer", 0, -10, tag: "Destroyer"), 40, 1);
     }
 
     // A placeholder in the running scene, at x, 0, z from its parent.

@@ -9,9 +9,9 @@ namespace UnityEngine
     {
         public static readonly List<GameObject> scene = new List<GameObject>();
         internal static readonly List<GameObject> destroying = new List<GameObject>();
-        internal static readonly List<(MonoBehaviour target, string method, float due)> invokes = new List<(MonoBehaviour, string, float)>();
+        internal static readonly List<(MonoBehaviour target, string method, double due)> invokes = new List<(MonoBehaviour, string, double)>();
         internal static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
-        internal static float time;
+        internal static double time;
 
         // One fixed step, in the engine's order; nothing moves while the time scale is 0.
         public static void Step()
@@ -43,7 +43,7 @@ namespace UnityEngine
                 {
                     Call(invoke.target, invoke.method);
                 }
-                foreach (AI.NavMeshAgent agent in live.OfType<AI.NavMeshAgent>().Where(a => a.gameObject.activeInHierarchy))
+                foreach (AI.NavMeshAgent agent in live.OfType<AI.NavMeshAgent>().Where(a => a.hasPath && a.gameObject.activeInHierarchy))
                 {
                     agent.Move();
                 }
@@ -158,22 +158,20 @@ namespace UnityEngine.AI
     public class NavMeshAgent : Component
     {
         public float speed = 3.5f;
-        Vector3? destination;
+        public Vector3 destination;
+        public bool hasPath;
 
         public bool SetDestination(Vector3 target)
         {
             destination = target;
-            return true;
+            return hasPath = true;
         }
 
         internal void Move()
         {
-            if (destination is Vector3 target)
-            {
-                Vector3 way = target - transform.position;
-                float step = speed * Time.deltaTime;
-                transform.position = way.magnitude <= step ? target : transform.position + way * (step / way.magnitude);
-            }
+            Vector3 way = destination - transform.position;
+            float step = speed * Time.deltaTime;
+            transform.position = way.magnitude <= step ? destination : transform.position + way * (step / way.magnitude);
         }
     }
 }
