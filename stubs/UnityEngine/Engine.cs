@@ -29,12 +29,9 @@ namespace UnityEngine
             }
             if (Time.timeScale > 0)
             {
-                foreach (Component component in live.Where(c => c.gameObject.activeInHierarchy))
+                foreach (MonoBehaviour behaviour in live.OfType<MonoBehaviour>().Where(b => b.gameObject.activeInHierarchy))
                 {
-                    if (component is MonoBehaviour behaviour)
-                    {
-                        Call(behaviour, "FixedUpdate");
-                    }
+                    Call(behaviour, "FixedUpdate");
                 }
                 time += Time.deltaTime;
                 var due = invokes.FindAll(i => i.due <= time);
