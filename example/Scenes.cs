@@ -12,7 +12,6 @@ using UnityEngine.UI;
 public static class Scenes
 {
     public static int index;
-    public static MenuManager menu;
     public static GameObject canvas, playButton, player, body, temporaryPlayer, crossHair, bomb, bombIcon, muzzleFlash, shaker, boom;
     public static GameObject[] enemies, items;
     public static Camera camera;
@@ -51,7 +50,7 @@ public static class Scenes
         slider = Make("Volume", parent: canvas).AddComponent<Slider>();
         slider.value = 1;
         AudioClip click = new AudioClip { name = "Click" }, pause = new AudioClip { name = "Pause" };
-        MenuManager manager = menu = Add<MenuManager>(Make("MenuManager"), "MainCanvas", canvas, "startMenu", startMenu, "playButton", playButton,
+        MenuManager manager = Add<MenuManager>(Make("MenuManager"), "MainCanvas", canvas, "startMenu", startMenu, "playButton", playButton,
             "audiosource", menuAudio, "minMaxPitch", new Vector2(0.9f, 1.1f), "pauseSound", pause, "highScore", highScore, "audioSlider", slider);
         Action play = startMenu ? () => manager.RestartOrStartGame(click) : () => manager.PauseOrPlay(pause);
         buttons["Play"] = (playButton, play);
