@@ -7,26 +7,23 @@ public class BoomMaker : MonoBehaviour
     [SerializeField] private float shakeMultiplier;
     private void OnCollisionEnter(Collision collision)
     {
-        // Contact counts only in the same frame as a click, read from inside a physics callback.
-        if(Input.GetMouseButtonDown(0))
+        // The bomb is active, and so meets anything, only in the physics step that drops it.
+        if (collision.gameObject.CompareTag("Car"))
         {
-            if (collision.gameObject.CompareTag("Car"))
-            {
-                Instantiate(boom, transform.position, Quaternion.identity);
-                // Activating the shaker starts a shake that turns itself off.
-                camShaker.SetActive(true);
-            }
+            Instantiate(boom, transform.position, Quaternion.identity);
+            // Activating the shaker starts a shake that turns itself off.
+            camShaker.SetActive(true);
+        }
 
-            else if (collision.gameObject.CompareTag("Destroyer"))
-            {
-                Instantiate(smallBoom, transform.position, Quaternion.identity);
+        else if (collision.gameObject.CompareTag("Destroyer"))
+        {
+            Instantiate(smallBoom, transform.position, Quaternion.identity);
 
-            }
-            else
-            {
-                Instantiate(smallBoom, transform.position, Quaternion.identity);
+        }
+        else
+        {
+            Instantiate(smallBoom, transform.position, Quaternion.identity);
 
-            }
         }
     }
 }

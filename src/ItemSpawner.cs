@@ -70,9 +70,8 @@ public class ItemSpawner : MonoBehaviour
         if (spawn == true)
         {
             nextTimeLimit = Random.Range(_minTime, _maxTime);
-            // The int overload excludes the maximum, so with max 5 between 1 and 4 objects spawn;
-            // a max of 1 always gives 1.
-            maxObjectLimit = Random.Range(1, _maxObjects);
+            // The int overload excludes its maximum, so 1 is added: with max 5 between 1 and 5 objects spawn.
+            maxObjectLimit = Random.Range(1, _maxObjects + 1);
             for (int i = 0; i <= maxObjectLimit -1; i++)
             {
                 // Array reference comparison decides size, so only the smallProps array gets small

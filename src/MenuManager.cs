@@ -24,9 +24,9 @@ public class MenuManager : MonoBehaviour
     {
         if(startMenu == true)
         {
-         // The start menu writes the slider value while in-game menus read it back, carrying
-         // volume across scenes.
-         PlayerPrefs.SetFloat("AudioValue", audioSlider.value);
+         // The start menu restores the saved volume, its slider's value when none is saved; FixedUpdate
+         // saves the slider and in-game menus read it back, carrying volume across scenes.
+         audioSlider.value = PlayerPrefs.GetFloat("AudioValue", audioSlider.value);
         }
         else
         {
@@ -42,11 +42,6 @@ public class MenuManager : MonoBehaviour
         {
             failed = true;
         }
-        if (Input.GetKeyDown(KeyCode.Escape) && startMenu == false)
-        {
-            PauseOrPlay(pauseSound);
-        }
-
         // failed never resets, so once the player is destroyed this toggles pause every step.
         if (failed == true && startMenu == false)
         {
@@ -55,6 +50,14 @@ public class MenuManager : MonoBehaviour
         }
 
         highScore.text = "HIGHSCORE : " + PlayerPrefs.GetInt("HighScore").ToString();
+    }
+    private void Update()
+    {
+        // Read every frame, as FixedUpdate stops while paused; Escape leaves the fail menu alone.
+        if (Input.GetKeyDown(KeyCode.Escape) && startMenu == false && failed == false)
+        {
+            PauseOrPlay(pauseSound);
+        }
     }
     public void PauseOrPlay(AudioClip ac)
     {

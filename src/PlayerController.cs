@@ -15,6 +15,10 @@ using UnityEngine;
         private void FixedUpdate()
         {
             Accelarate();
+        }
+        // Key presses are read every frame.
+        private void Update()
+        {
             SoundAjustment();
         }
         //walking

@@ -8,7 +8,16 @@ public class Shooter : MonoBehaviour
     [SerializeField] private GameObject musssleFlash;
     private float bombTime;
     private bool canShoot;
+    private bool clicked;
 
+    private void Update()
+    {
+        // A click is read every frame and kept for the next physics step.
+        if (Input.GetMouseButtonDown(0))
+        {
+            clicked = true;
+        }
+    }
     private void FixedUpdate()
     {
         // Mouse position is offset by camera x and projected at this object's depth from the
@@ -16,12 +25,13 @@ public class Shooter : MonoBehaviour
         Vector3 screenPos = Camera.main.ScreenToWorldPoint(new Vector3(-(Camera.main.transform.position.x - Input.mousePosition.x), Input.mousePosition.y, -(Camera.main.transform.position.z - this.transform.position.z)));
         ShootingMechanics(screenPos);
         bombReloader();
+        clicked = false;
     }
     private void ShootingMechanics(Vector3 mousePosition)
     {
         crossHair.transform.position = new Vector3(mousePosition.x, crossHair.transform.position.y, mousePosition.z);
-        // The bomb collider is active only for the click step.
-        if (Input.GetMouseButtonDown(0) && canShoot == true)
+        // The bomb collider is active only for the physics step that reads the click.
+        if (clicked && canShoot == true)
         {
             musssleFlash.SetActive(true);
             mobileDestroyer.SetActive(true);
@@ -35,7 +45,7 @@ public class Shooter : MonoBehaviour
 
     private void bombReloader()
     {
-        if (Input.GetMouseButtonDown(0) && canShoot == true)
+        if (clicked && canShoot == true)
         {
             // One second of reload; deltaTime stops at time scale 0.
             bombTime = 1;

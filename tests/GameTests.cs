@@ -50,7 +50,7 @@ public class GameTests
     }
 
     [Fact]
-    public void EscapePausesOnlyTheGameAndPlayResumesItAtTheStartMenuVolume()
+    public void EscapePausesOnlyTheGameAndPlayOrEscapeResumesItAtTheStartMenuVolume()
     {
         Assert.Contains("menu on play on | time 1", Run("press Escape", "slider 0.4", "wait 1"));
         Assert.False(Scenes.menuAudio.isPlaying);
@@ -59,6 +59,7 @@ public class GameTests
         Assert.Contains("menu on play on | time 0", Run("press Escape"));
         Assert.Equal("Pause", Scenes.menuAudio.clip.name);
         Assert.Contains("menu off play off | time 1", Run("button Play"));
+        Assert.Contains("menu off play off | time 1", Run("press Escape", "press Escape"));
     }
 
     [Fact]
@@ -66,7 +67,7 @@ public class GameTests
     {
         Run("button Play", "wait 60");
         Place(Scenes.player, 0, -9);
-        Assert.Contains("score 11 M | HIGHSCORE : 11 | menu on play off | time 0 | car destroyed", Run("wait 2"));
+        Assert.Contains("score 11 M | HIGHSCORE : 11 | menu on play off | time 0 | car destroyed", Run("wait 2", "press Escape"));
         Assert.True(GameManager.destroyed);
         Assert.Same(Scenes.temporaryPlayer, GameManager.Player);
         Assert.Contains("score 0 M | HIGHSCORE : 11 | menu off play off | time 1", Run("button Restart", "wait 1"));
@@ -111,16 +112,20 @@ public class GameTests
     }
 
     [Fact]
-    public void AClickDropsTheBombForOneStepAndReloadsForASecond()
+    public void AClickDropsTheBombAtTheNextStepForOneStepAndReloadsForASecond()
     {
         Assert.Contains("crosshair 4.00 12.00", Run("button Play", "mouse 520 420"));
-        Assert.Contains("bomb off", Run("click 520 420"));
+        Assert.Contains("bomb off", Run("click 520 420", "wait 1"));
         Assert.True(Scenes.bomb.activeSelf && Scenes.muzzleFlash.activeSelf);
         Run("wait 1");
         Assert.False(Scenes.bomb.activeSelf || Scenes.muzzleFlash.activeSelf);
-        Run("wait 45", "click 520 420");
+        Run("wait 44", "click 520 420", "wait 1");
         Assert.False(Scenes.bomb.activeSelf);
         Assert.Contains("bomb on", Run("wait 5"));
+        // A click in a frame with no physics step is kept for the next one.
+        Input.down.Add(KeyCode.Mouse0);
+        Engine.Step(false);
+        Assert.Contains("bomb off", Run("wait 1"));
     }
 
     [Fact]
@@ -128,7 +133,7 @@ public class GameTests
     {
         Run("button Play", "wait 1");
         GameObject car = Place(Scenes.enemies[0], 0, 8);
-        Assert.Contains("booms 1", Run("click 400 300"));
+        Assert.Contains("booms 1", Run("click 400 300", "wait 1"));
         Assert.True(Scenes.shaker.activeSelf);
         Assert.False(car.activeSelf);
         Assert.Equal(GameManager.spawnPoints[1].position, car.transform.position);
@@ -139,7 +144,7 @@ public class GameTests
     {
         Run("button Play", "wait 1");
         GameObject crate = Object.Instantiate(Scenes.items[0], new Vector3(0, 0, 8), Quaternion.identity);
-        Run("click 400 300");
+        Run("click 400 300", "wait 1");
         Assert.True(crate == null);
         Assert.Contains("Wreck", Named<PropsManager>());
         Assert.Equal(new[] { "SmallBoom" }, Named<ObjectDeactivator>().Where(name => name.Contains("Boom")));
@@ -192,7 +197,7 @@ public class GameTests
         {
             Run("wait 1");
             PropsManager[] fresh = Object.FindObjectsOfType<PropsManager>().Where(item => item.transform.position.z == 40).ToArray();
-            Assert.True(fresh.Count(item => item.gameObject.name != "Cone") <= 2 && fresh.Length <= 4);
+            Assert.True(fresh.Count(item => item.gameObject.name != "Cone") <= 3 && fresh.Length <= 5);
             foreach (PropsManager item in fresh)
             {
                 Assert.InRange(item.transform.position.x, -4, 4);

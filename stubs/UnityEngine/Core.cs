@@ -105,7 +105,7 @@ namespace UnityEngine
         static readonly Dictionary<string, object> prefs = new Dictionary<string, object>();
         public static int GetInt(string key) => prefs.TryGetValue(key, out object value) ? (int)value : 0;
         public static void SetInt(string key, int value) => prefs[key] = value;
-        public static float GetFloat(string key) => prefs.TryGetValue(key, out object value) ? (float)value : 0;
+        public static float GetFloat(string key, float defaultValue = 0) => prefs.TryGetValue(key, out object value) ? (float)value : defaultValue;
         public static void SetFloat(string key, float value) => prefs[key] = value;
     }
 

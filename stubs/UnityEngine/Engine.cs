@@ -13,21 +13,18 @@ namespace UnityEngine
         internal static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
         internal static double time;
 
-        // One fixed step, in the engine's order; nothing moves while the time scale is 0.
-        public static void Step()
+        // One frame, in the engine's order: a fixed step, unless the frame has none (physics false) or the
+        // time scale is 0, then Update.
+        public static void Step(bool physics = true)
         {
+            Awake();
             Component[] live = Object.FindObjectsOfType<Component>();
-            foreach (MonoBehaviour behaviour in live.OfType<MonoBehaviour>().Where(b => !b.awoken))
-            {
-                behaviour.awoken = true;
-                Call(behaviour, "Awake");
-            }
             foreach (MonoBehaviour behaviour in live.OfType<MonoBehaviour>().Where(b => !b.started))
             {
                 behaviour.started = true;
                 Call(behaviour, "Start");
             }
-            if (Time.timeScale > 0)
+            if (physics && Time.timeScale > 0)
             {
                 foreach (MonoBehaviour behaviour in live.OfType<MonoBehaviour>().Where(b => b.gameObject.activeInHierarchy))
                 {
@@ -46,12 +43,26 @@ namespace UnityEngine
                 }
                 Contacts();
             }
+            foreach (MonoBehaviour behaviour in live.OfType<MonoBehaviour>().Where(b => b.gameObject.activeInHierarchy))
+            {
+                Call(behaviour, "Update");
+            }
             foreach (GameObject gameObject in destroying)
             {
                 Remove(gameObject);
             }
             destroying.Clear();
             Input.down.Clear();
+        }
+
+        // Once a behaviour: when its scene loads, or at the first frame after it is made.
+        internal static void Awake()
+        {
+            foreach (MonoBehaviour behaviour in Object.FindObjectsOfType<MonoBehaviour>().Where(b => !b.awoken))
+            {
+                behaviour.awoken = true;
+                Call(behaviour, "Awake");
+            }
         }
 
         static void Remove(GameObject gameObject)
@@ -132,6 +143,7 @@ namespace UnityEngine.SceneManagement
             Engine.scene.Clear();
             Engine.touching.Clear();
             sceneBuilder(sceneBuildIndex);
+            Engine.Awake();
         }
     }
 }
