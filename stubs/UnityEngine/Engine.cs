@@ -26,10 +26,7 @@ namespace UnityEngine
             }
             if (physics && Time.timeScale > 0)
             {
-                foreach (MonoBehaviour behaviour in live.OfType<MonoBehaviour>().Where(b => b.gameObject.activeInHierarchy))
-                {
-                    Call(behaviour, "FixedUpdate");
-                }
+                CallActive(live, "FixedUpdate");
                 time += Time.deltaTime;
                 var due = invokes.FindAll(i => i.due <= time);
                 invokes.RemoveAll(i => i.due <= time);
@@ -43,16 +40,21 @@ namespace UnityEngine
                 }
                 Contacts();
             }
-            foreach (MonoBehaviour behaviour in live.OfType<MonoBehaviour>().Where(b => b.gameObject.activeInHierarchy))
-            {
-                Call(behaviour, "Update");
-            }
+            CallActive(live, "Update");
             foreach (GameObject gameObject in destroying)
             {
                 Remove(gameObject);
             }
             destroying.Clear();
             Input.down.Clear();
+        }
+
+        static void CallActive(Component[] live, string method)
+        {
+            foreach (MonoBehaviour behaviour in live.OfType<MonoBehaviour>().Where(b => b.gameObject.activeInHierarchy))
+            {
+                Call(behaviour, method);
+            }
         }
 
         // Once a behaviour: when its scene loads, or at the first frame after it is made.
