@@ -31,7 +31,7 @@ public class ObjectDeactivator : MonoBehaviour
         // index below fail.
         if (objects != null && objectSpawner == true)
         {
-            GameObject createPedestrian = Instantiate(objects[Random.Range(0, objects.Length)], transform.position, Quaternion.identity);
+            Instantiate(objects[Random.Range(0, objects.Length)], transform.position, Quaternion.identity);
         }
     }
     private void FixedUpdate()
@@ -49,7 +49,7 @@ public class ObjectDeactivator : MonoBehaviour
         if(collision.gameObject.CompareTag("MobileDestroyer") && softObject)
         {
             // objects[0] must exist for soft objects hit by the bomb.
-            GameObject createPedestrian = Instantiate(objects[0], transform.position, Quaternion.identity);
+            Instantiate(objects[0], transform.position, Quaternion.identity);
             Destroy();
         }
 
