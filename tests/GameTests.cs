@@ -90,7 +90,7 @@ public class GameTests
         Assert.Equal(2, car[0], 2);
         Assert.InRange(car[1], 25, 30);
         Assert.InRange(car[2], 0.8f, 1.5f);
-        Assert.NotEqual(1, car[2]);
+        Assert.NotEqual(1, Scenes.engine.pitch);
         car = Car(Run("hold LeftArrow 20"));
         Assert.Equal(-2, car[0], 2);
         Assert.InRange(car[1], -30, -25);
