@@ -87,8 +87,8 @@ public class ItemSpawner : MonoBehaviour
                 }
                 // The random angle is already in degrees, so multiplying by Rad2Deg stretches it
                 // past 360; only the y rotation varies.
-                GameObject SpawnsObject = Instantiate(_object[Random.Range(0, _object.Length)], new Vector3(Random.Range(leftPoint.x, rightPoint.x), rightPoint.y, rightPoint.z), Quaternion.Euler(new Vector3(0, Random.Range(0.0f, 360.0f) * Mathf.Rad2Deg, 0)));
-                SpawnsObject.transform.localScale = new Vector3(size, size, size);
+                GameObject spawnedObject = Instantiate(_object[Random.Range(0, _object.Length)], new Vector3(Random.Range(leftPoint.x, rightPoint.x), rightPoint.y, rightPoint.z), Quaternion.Euler(new Vector3(0, Random.Range(0.0f, 360.0f) * Mathf.Rad2Deg, 0)));
+                spawnedObject.transform.localScale = new Vector3(size, size, size);
             } // create max objects in random locations and time
             // Cleared so the next step does not spawn again before the new timer expires.
             spawn = false; // do not spawn same time more than 1
