@@ -17,8 +17,8 @@ namespace UnityEngine
         // time scale is 0, then Update.
         public static void Step(bool physics = true)
         {
-            Awake();
             Component[] live = Object.FindObjectsOfType<Component>();
+            Awake(live.OfType<MonoBehaviour>());
             foreach (MonoBehaviour behaviour in live.OfType<MonoBehaviour>().Where(b => !b.started))
             {
                 behaviour.started = true;
@@ -58,9 +58,9 @@ namespace UnityEngine
         }
 
         // Once a behaviour: when its scene loads, or at the first frame after it is made.
-        internal static void Awake()
+        internal static void Awake(IEnumerable<MonoBehaviour> live)
         {
-            foreach (MonoBehaviour behaviour in Object.FindObjectsOfType<MonoBehaviour>().Where(b => !b.awoken))
+            foreach (MonoBehaviour behaviour in live.Where(b => !b.awoken))
             {
                 behaviour.awoken = true;
                 Call(behaviour, "Awake");
@@ -145,7 +145,7 @@ namespace UnityEngine.SceneManagement
             Engine.scene.Clear();
             Engine.touching.Clear();
             sceneBuilder(sceneBuildIndex);
-            Engine.Awake();
+            Engine.Awake(Object.FindObjectsOfType<MonoBehaviour>());
         }
     }
 }
